@@ -48,9 +48,9 @@ public class LoadSceneByESC : MonoBehaviour {
 			}else{
 				//直接转场
 				Application.LoadLevel(loadScene);
+				return;
 			}
-			// Reached for every branch, including the one that has already called
-			// Application.LoadLevel directly.
+			// Reached for every branch but the one that has already called Application.LoadLevel.
 			if(manager != null){
 				StartCoroutine(manager.loadSceneAsync(loadScene, showLoadingScene));
 			}

@@ -39,6 +39,7 @@ public class LoadingObjContral : MonoBehaviour {
 	/// 隐藏加载界面
 	/// </summary>
 	public void HideLoading(){
+		target = null;
 	}
 	/// <summary>
 	/// 关闭
@@ -186,6 +187,7 @@ public class LoadingObjContral : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
+		CheckIsLoading();
 		// Re-parented every frame, so a camera with this tag must exist while isGlobal is set.
 		if(isGlobal){
 			GameObject gameObject = GameObject.FindGameObjectWithTag(GlobalStaticParameter.GLOBAL_TAG_MAINCAMERA);

@@ -280,7 +280,7 @@ public class LoginWindowContral : WindowBase
         string passwordString = password.value;
         if (phoneString == null || phoneString.Equals(string.Empty))
         {
-            errorTipLabel.text = "正在处理请稍后......";
+            errorTipLabel.text = "提示:您输入的手机号码为空.";
             return;
         }
         else if (!CheckPhoneIsAble(phoneString))
@@ -304,8 +304,7 @@ public class LoginWindowContral : WindowBase
             return;
         }
 
-        errorTipLabel.text = "正在处理请稍后......";
-        
+        RegisterByVercode(phone, ver, password, VerButton, VerCanButton, errorTipLabel);
     }
     /// <summary>
     /// 带有验证码的注册处理

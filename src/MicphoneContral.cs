@@ -52,6 +52,8 @@ public class MicphoneContral : MonoBehaviour {
 	/// 初始化音频设备
 	/// </summary>
 	private void InitDevice (){
+		devices = Microphone.devices;
+		defaultDevice = devices.Length > 0 ? devices[0] : null;
 	}
 	
 	public  bool CheckMic(){
@@ -115,13 +117,14 @@ public class MicphoneContral : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Saves the clip as wav under a per-student Clips folder named by id; a fully silent clip is
-	/// not written.
+	/// Saves the clip as wav under a per-student Clips folder named by id and uploads it; a fully
+	/// silent clip is not written and shows the no-voice help.
 	/// </summary>
 	public void SaveClip(string id){
 		micObj.SetActive(false);
 		//检测声音的为0
 		if(!DetectiveVoice()){
+			ShowNoVoiceHelp();
 			return;
 		}
 		StudentInfoManager studentInfoManager = GlobalParameterDict.getGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_STUDENTINFO).GetComponent<StudentInfoManager>();
@@ -143,6 +146,7 @@ public class MicphoneContral : MonoBehaviour {
 		path = Path.Combine(path,id);
 		// Reads audio.clip, which OpenMic and StartRecord set to the recorded clip.
 		AudioSave.Save(path,audio.clip);
+		UpdateRecord(File.ReadAllBytes(path + ".wav"));
 	}
 	//保存录音
 	private void UpdateRecord(byte[] sound){
@@ -209,13 +213,12 @@ public class MicphoneContral : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		// With hideNotRecord false the icon stays shown and isRecording stays true even when
-		// nothing is recording.
+		// With hideNotRecord false the icon stays shown even when nothing is recording.
 		if(Microphone.IsRecording(null) == false && hideNotRecord){
 			micObj.SetActive(false);
 			isRecording = false;
 		}else{
-			isRecording = true;
+			isRecording = Microphone.IsRecording(null);
 			micObj.SetActive(true);
 		}
 	}

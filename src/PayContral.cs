@@ -64,12 +64,13 @@ public class PayContral : GlobalBase{
 		// httpRequest is shared with the WeChat flow, so starting both at once lets the later
 		// request replace the earlier one before it is read.
 		yield return StartCoroutine( postDataForAlipay(postUrl,form) );
-		// Errors and empty replies end the Alipay flow with no message, unlike the WeChat flow.
 		if(httpRequest.error != null){
+			tipsLabel.text = "信息：网络异常，请稍后再试。";
 			yield break;
 		}else if(httpRequest.isDone){
 			string ret = httpRequest.text;
 			if(ret.Equals(string.Empty)){
+				tipsLabel.text = "信息：网络异常，请稍后再试。";
 				yield break;
 			}
 			ResultObject ro = null;

@@ -1,0 +1,3 @@
+public class DayContent {
+	public string DayId { get; set; }
+}

@@ -1,0 +1,4 @@
+public class Loginlog {
+	public string Sid { get; set; }
+	public string Password { get; set; }
+}

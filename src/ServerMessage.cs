@@ -1,0 +1,4 @@
+public class ServerMessage {
+	public string Code { get; set; }
+	public string Message { get; set; }
+}

@@ -1,0 +1,3 @@
+public class YHMCode {
+	public string Yhmcode { get; set; }
+}
