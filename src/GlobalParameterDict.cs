@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 //全局池：全局变量与全局游戏对象
 public static class GlobalParameterDict {
-	public static Dictionary<string,object> values = new Dictionary<string,object>();
-	public static Dictionary<string,GameObject> objects = new Dictionary<string,GameObject>();
+	static Dictionary<string,object> values = new Dictionary<string,object>();
+	static Dictionary<string,GameObject> objects = new Dictionary<string,GameObject>();
 
 	public static object getValue(string key){
 		object value;

@@ -51,6 +51,7 @@ public class AccountTests : GameTest
 		payWindow.AddComponent<WindowBase>();
 		Receiver receiver = new GameObject("Target").AddComponent<Receiver>();
 		GlobalParameterDict.setValue(GlobalStaticParameter.GLOBAL_PARAMER_STUDENT_ACHIEVEMENT, null);
+		Server.SetStars(student.Sid, "1", 3);
 		LoginWindowContral login = LoginWindow();
 		login.target = receiver.gameObject;
 		login.callbackMethod = "Done";
@@ -70,6 +71,7 @@ public class AccountTests : GameTest
 		Assert.True(payWindow == null);
 		Assert.Empty(Object.FindObjectsOfType<SavePhoneFun>());
 		Run(() => GlobalParameterDict.getValue(GlobalStaticParameter.GLOBAL_PARAMER_STUDENT_ACHIEVEMENT) != null && Info.DayStars != null);
+		Assert.Equal("3", Info.DayStars["1"]);
 	}
 
 	[Fact]

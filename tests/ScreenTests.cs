@@ -201,6 +201,7 @@ public class ScreenTests : GameTest
 
 		login.Login();
 		EngineHost.Frame();
+		login.dataRequestAPIImp.isHiddeWhenRet = false;
 		overlay.Close();
 		Assert.False(login.dataRequestAPIImp.isRequesting);
 		EngineHost.Frame();

@@ -34,7 +34,6 @@ public class GameServer : IDisposable
 	public string Address => "127.0.0.1:" + Port + "/approot";
 	public Dictionary<string, byte[]> Recordings = new Dictionary<string, byte[]>();
 	public List<Dictionary<string, string>> Orders = new List<Dictionary<string, string>>();
-	public List<string> Calls = new List<string>();
 
 	GameServer(string[] coupons) { this.coupons = new HashSet<string>(coupons ?? new string[0]); }
 
@@ -92,7 +91,6 @@ public class GameServer : IDisposable
 		ParseForm(c.Request.ContentType, body.ToArray(), f, files);
 		string pay = path.StartsWith("/approot/pay/") ? path.Substring(13) : null, app = path.StartsWith("/approot/apps/") ? WebUtility.UrlDecode(path.Substring(14)) : "";
 		string m = path == "/approot/ShiziV4Index.php" ? c.Request.QueryString["a"] ?? "" : pay ?? path;
-		Calls.Add(m);
 		Console.WriteLine("[GameServer] " + c.Request.HttpMethod + " " + m);
 		object reply = path == "/approot/ShiziV4Index.php" ? App(m, f, files) : pay != null ? Pay(pay, f) : null;
 		if (reply != null) Reply(c, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes(reply, Json));

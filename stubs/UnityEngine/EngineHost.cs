@@ -15,8 +15,7 @@ public static class EngineHost {
 	internal static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 	internal static double t;
 	internal static int frame;
-	internal static string level;
-	internal static AsyncOperation levelOp;
+	internal static Queue<(string, AsyncOperation)> levels = new Queue<(string, AsyncOperation)>();
 
 	internal static void Fail(Exception e) {
 		Console.Error.WriteLine(e);
@@ -39,7 +38,8 @@ public static class EngineHost {
 			doomed.Clear();
 			foreach (var o in d) Object.DestroyImmediate(o);
 		}
-		if (level != null) {
+		if (levels.Count > 0) {
+			var (level, op) = levels.Dequeue();
 			foreach (var g in objects.ToArray()) {
 				var r = g.transform;
 				while (r.p != null) r = r.p;
@@ -47,9 +47,8 @@ public static class EngineHost {
 			}
 			foreach (var g in objects.ToArray()) if (g.transform.p == null && !g.keep) Object.DestroyImmediate(g);
 			Application.loadedLevelName = level;
-			level = null;
-			levelOp.isDone = true;
-			levelOp.progress = 1f;
+			op.isDone = true;
+			op.progress = 1f;
 		}
 	}
 
@@ -82,7 +81,7 @@ public static class EngineHost {
 		down.Clear();
 		t = 0;
 		Time.deltaTime = 0.05f;
-		level = null;
+		levels.Clear();
 		Application.loadedLevelName = "";
 		Microphone.until = -1;
 		OpenedUrls.Clear();
