@@ -70,7 +70,7 @@ public class AccountTests : GameTest
 		Assert.Equal(1, receiver.calls);
 		Assert.True(payWindow == null);
 		Assert.Empty(Object.FindObjectsOfType<SavePhoneFun>());
-		Run(() => GlobalParameterDict.getValue(GlobalStaticParameter.GLOBAL_PARAMER_STUDENT_ACHIEVEMENT) != null && Info.DayStars != null);
+		Run(() => GlobalParameterDict.getValue(GlobalStaticParameter.GLOBAL_PARAMER_STUDENT_ACHIEVEMENT) != null && Info.DayStars != null && Info.DayStars.ContainsKey("1"));
 		Assert.Equal("3", Info.DayStars["1"]);
 	}
 
