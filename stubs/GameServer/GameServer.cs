@@ -33,7 +33,6 @@ public class GameServer : IDisposable
 	public int Port;
 	public string Address => "127.0.0.1:" + Port + "/approot";
 	public Dictionary<string, byte[]> Recordings = new Dictionary<string, byte[]>();
-	public List<Dictionary<string, string>> Orders = new List<Dictionary<string, string>>();
 
 	GameServer(string[] coupons) { this.coupons = new HashSet<string>(coupons ?? new string[0]); }
 
@@ -242,7 +241,7 @@ public class GameServer : IDisposable
 		}
 	}
 
-	// Pay endpoints: an order is made and recorded; verify answers that nothing was paid.
+	// Pay endpoints: an order number is made; verify answers that nothing was paid.
 	object Pay(string kind, Dictionary<string, string> f)
 	{
 		string y = Get(f, "y"), coupon = Get(f, "yhmcode");
@@ -254,7 +253,6 @@ public class GameServer : IDisposable
 		if (yhm && !coupons.Contains(coupon)) return new Dictionary<string, object> { ["result"] = 2 };
 		if (!yhm && y != "6" && y != "12" && y != "36") return PayFail("购买时长有误");
 		string no = "SZ" + DateTime.Now.ToString("yyyyMMddHHmmss") + (++nextOrder).ToString("D4");
-		Orders.Add(new Dictionary<string, string>(f) { ["kind"] = kind, ["orderNo"] = no });
 		Dictionary<string, object> r = new Dictionary<string, object> { ["result"] = 1, ["orderInfo"] = no };
 		if (yhm) r["yhmcode"] = coupon;
 		if (kind == "alipay") r["orderInfo"] = "out_trade_no=\"" + no + "\"&subject=\"SZ01 " + y + "个月\"&body=\"sid=" + a.Sid + "\"&months=\"" + y + "\"";

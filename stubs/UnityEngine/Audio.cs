@@ -7,9 +7,7 @@ namespace UnityEngine {
 public class AudioSource : Behaviour {
 	public AudioClip clip;
 	public bool mute;
-	double end;
-	public bool isPlaying => EngineHost.t < end;
-	public void Play() => end = clip ? EngineHost.t + clip.length : 0;
+	public void Play() { } // no sound device here
 }
 
 public class AudioClip : Object {
@@ -17,18 +15,11 @@ public class AudioClip : Object {
 	public int samples { get; private set; }
 	public int channels { get; private set; }
 	public int frequency { get; private set; }
-	public float length => frequency > 0 ? (float)samples / frequency : 0f;
+	internal AudioClip(float[] data, int frequency) { this.data = data; samples = data.Length; channels = 1; this.frequency = frequency; }
 
-	public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool threeD, bool stream) =>
-		new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, data = new float[lengthSamples * channels] };
 	public bool GetData(float[] data, int offsetSamples) {
 		int o = offsetSamples * channels;
 		Array.Copy(this.data, o, data, 0, Math.Max(0, Math.Min(data.Length, this.data.Length - o)));
-		return true;
-	}
-	public bool SetData(float[] data, int offsetSamples) {
-		int o = offsetSamples * channels;
-		Array.Copy(data, 0, this.data, o, Math.Max(0, Math.Min(data.Length, this.data.Length - o)));
 		return true;
 	}
 }
@@ -52,10 +43,8 @@ public static class Microphone {
 		int n = lengthSec * frequency, have = len / (2 * ch);
 		var d = new float[n];
 		for (int i = 0; i < n && i < have; i++) d[i] = BitConverter.ToInt16(b, off + i * ch * 2) / 32768f;
-		var c = AudioClip.Create("Microphone", n, 1, frequency, false, false);
-		c.SetData(d, 0);
 		until = EngineHost.t + lengthSec;
-		return c;
+		return new AudioClip(d, frequency) { name = "Microphone" };
 	}
 	public static void End(string deviceName) => until = -1;
 	public static bool IsRecording(string deviceName) => EngineHost.t < until;

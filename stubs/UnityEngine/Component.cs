@@ -7,13 +7,11 @@ public class Component : Object {
 	public GameObject gameObject => go;
 	public Transform transform => go.transform;
 	public override string name { get => go.name; set => go.name = value; }
-	public string tag { get => go.tag; set => go.tag = value; }
 	public AudioSource audio => GetComponent<AudioSource>();
 
 	public T GetComponent<T>() => go.GetComponent<T>();
 	public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-	public T[] GetComponents<T>() => go.GetComponents<T>();
 	public void SendMessage(string methodName) => go.SendMessage(methodName);
 	public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 	public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);

@@ -14,7 +14,6 @@ public sealed class GameObject : Object {
 	public bool activeInHierarchy => activeSelf && (transform.p == null || transform.p.go.activeInHierarchy);
 	public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
 
-	public GameObject() : this("New Game Object") { }
 	public GameObject(string name) : this(name, false) { }
 	internal GameObject(string name, bool asset) {
 		this.name = name;
@@ -57,7 +56,6 @@ public sealed class GameObject : Object {
 
 	public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
 	public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
-	public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 	public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 	public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
 		var l = new List<T>();

@@ -36,7 +36,6 @@ public class Object {
 		if (copy.activeInHierarchy) copy.Notify(true);
 		return map[o];
 	}
-	public static T Instantiate<T>(T o) where T : Object => (T)Instantiate((Object)o);
 
 	static GameObject Copy(GameObject g, Dictionary<Object, Object> map) {
 		var n = new GameObject(g.name, true) { tag = g.tag, activeSelf = g.activeSelf };

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local position and scale).
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-public class Transform : Component, IEnumerable {
+public class Transform : Component {
 	internal Transform p;
 	internal List<Transform> kids = new List<Transform>();
 	public Vector3 localPosition { get; set; }
@@ -13,13 +12,10 @@ public class Transform : Component, IEnumerable {
 		get => p;
 		set => go.Change(() => { p?.kids.Remove(this); p = value; value?.kids.Add(this); });
 	}
-	public int childCount => kids.Count;
-	public Transform GetChild(int index) => kids[index];
 	public Transform Find(string name) {
 		var t = this;
 		foreach (var s in name.Split('/')) if ((t = t.kids.FirstOrDefault(k => k.name == s)) == null) break;
 		return t;
 	}
-	public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 }
 }

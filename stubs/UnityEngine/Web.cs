@@ -49,7 +49,6 @@ public class WWWForm {
 	readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 	readonly List<(string f, byte[] d, string n, string m)> files = new List<(string, byte[], string, string)>();
 	public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-	public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 	public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => files.Add((fieldName, contents, fileName, mimeType));
 
 	internal HttpContent Content() {
