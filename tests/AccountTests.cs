@@ -89,8 +89,16 @@ public class AccountTests : GameTest
 		Run(() => !login.dataRequestAPIImp.isRequesting);
 		Assert.Equal("用户名或密码错误", login.errorTipLabel.text);
 		Assert.False(Info.IsLogin);
+		GlobalStaticParameter.GLOBAL_LOGINSERVERIP = "127.0.0.1:1/approot";
+		login.Login();
+		Run(() => !login.dataRequestAPIImp.isRequesting);
+		Assert.Equal("信息：网络异常，请稍后再试。", login.errorTipLabel.text);
+		GlobalStaticParameter.GLOBAL_LOGINSERVERIP = Server.Address;
 
-		// A VIP without a phone is asked to bind one.
+		// An expired service is no VIP; a VIP without a phone is asked to bind one.
+		Server.GiveVip(student.Sid, -1);
+		Login(student);
+		Assert.False(Info.IsVIP);
 		Server.GiveVip(student.Sid, 30);
 		Login(student);
 		Assert.True(Info.IsVIP);

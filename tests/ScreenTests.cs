@@ -67,7 +67,10 @@ public class ScreenTests : GameTest
 		EngineHost.Frame();
 		Assert.Equal("ShowReadAfterRead", manager.executeMethodAfterLoad);
 		Assert.Equal("7", manager.param);
+		Run(() => Application.loadedLevelName == GlobalStaticParameter.SCENE_MAIN);
+		Receiver mainScene = new GameObject("MainScene").AddComponent<Receiver>();
 		Run(() => manager.nowScenesName == GlobalStaticParameter.SCENE_MAIN && manager.executeMethodAfterLoad == null);
+		Assert.Equal("7", mainScene.last);
 
 		// From another scene the level is loaded once, directly.
 		manager.nowScenesName = GlobalStaticParameter.SCENE_GAME + "Other";
