@@ -25,12 +25,7 @@ public class DataRequestBase : MonoBehaviour {
 	IEnumerator Post<T>(GameObject target, Hashtable p, ServerType type, bool showLoading, string url){
 		isRequesting = true;
 		if(showLoading){
-			GameObject loadingObj = GlobalParameterDict.getGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_LOADING);
-			if(loadingObj != null){
-				LoadingObjContral loading = loadingObj.GetComponent<LoadingObjContral>();
-				loading.loadType = LoadingObjContral.LoadingType.Request;
-				loading.target = gameObject;
-			}
+			Util.PointLoading(gameObject, LoadingObjContral.LoadingType.Request);
 		}
 		string method = (string)p["method"];
 		if(url == null){

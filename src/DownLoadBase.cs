@@ -12,13 +12,7 @@ public class DownLoadBase : MonoBehaviour {
 	//由调用者的StartCoroutine运行，Stop通过www字段结束它
 	public IEnumerator downloadApk(string url, GameObject target, string callback){
 		isDownloading = true;
-		LoadingObjContral loading = null;
-		GameObject loadingObj = isShowLoading ? GlobalParameterDict.getGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_LOADING) : null;
-		if(loadingObj != null){
-			loading = loadingObj.GetComponent<LoadingObjContral>();
-			loading.target = gameObject;
-			loading.loadType = LoadingObjContral.LoadingType.Download;
-		}
+		LoadingObjContral loading = isShowLoading ? Util.PointLoading(gameObject, LoadingObjContral.LoadingType.Download) : null;
 		WWW request = new WWW(url);
 		www = request;
 		while(www == request && !request.isDone){

@@ -16,13 +16,7 @@ public class ScenesManager : GlobalBase {
 	IEnumerator Load(string name, bool showLoading){
 		downLoad.isShowLoading = showLoading;
 		downLoad.isLoading = true;
-		LoadingObjContral loading = null;
-		GameObject loadingObj = showLoading ? GlobalParameterDict.getGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_LOADING) : null;
-		if(loadingObj != null){
-			loading = loadingObj.GetComponent<LoadingObjContral>();
-			loading.target = gameObject;
-			loading.loadType = LoadingObjContral.LoadingType.Download;
-		}
+		LoadingObjContral loading = showLoading ? Util.PointLoading(gameObject, LoadingObjContral.LoadingType.Download) : null;
 		AsyncOperation op = Application.LoadLevelAsync(name);
 		while(!op.isDone){
 			if(loading != null){

@@ -15,6 +15,18 @@ public static class Util {
 		return type == "1" ? "ios" : type == "2" ? "android" : "windows";
 	}
 
+	//把全局加载界面指向target，没有加载界面时为null
+	public static LoadingObjContral PointLoading(GameObject target, LoadingObjContral.LoadingType type){
+		GameObject loadingObj = GlobalParameterDict.getGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_LOADING);
+		if(loadingObj == null){
+			return null;
+		}
+		LoadingObjContral loading = loadingObj.GetComponent<LoadingObjContral>();
+		loading.target = target;
+		loading.loadType = type;
+		return loading;
+	}
+
 	public static void initGameObjectTransform(GameObject go, GameObject parent){
 		go.transform.parent = parent.transform;
 		go.transform.localScale = Vector3.one;

@@ -30,18 +30,12 @@ public abstract class GameTest
 		GlobalStaticParameter.GLOBAL_LOGINSERVERIP = Server.Address;
 		GlobalStaticParameter.GLOBAL_CHANNELS = "Android";
 		System.Environment.SetEnvironmentVariable("MICROPHONE_WAV", null);
-		camera = new GameObject("Main Camera");
-		camera.tag = GlobalStaticParameter.GLOBAL_TAG_MAINCAMERA;
-		GameObject init = new GameObject("GlobalInit");
-		init.tag = GlobalStaticParameter.GLOBAL_TAG_GLOBALINIT;
-		init.AddComponent<InitGlobalGameObject>();
+		camera = Scene.Open();
 	}
 
 	protected static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
+		return Scene.Child<T>(parent, name);
 	}
 
 	protected static T Global<T>(string key) where T : Component
@@ -62,26 +56,9 @@ public abstract class GameTest
 		return toasts.Length == 0 ? null : toasts[toasts.Length - 1].content.text;
 	}
 
-	// The login window as the scene holds it.
 	protected LoginWindowContral LoginWindow()
 	{
-		GameObject window = new GameObject("LoginWindow");
-		window.transform.parent = camera.transform;
-		LoginWindowContral login = window.AddComponent<LoginWindowContral>();
-		login.dataRequestAPIImp = window.AddComponent<DataRequestBase>();
-		login.formObj = Child<Transform>(window, "Form").gameObject;
-		login.registerBackObj = Child<Transform>(window, "RegisterBack").gameObject;
-		login.registerObj = Child<Transform>(window, "Register").gameObject;
-		login.forgetPWForm = Child<Transform>(window, "ForgetPW").gameObject;
-		login.sid = Child<UIInput>(login.formObj, "用户名");
-		login.password = Child<UIInput>(login.formObj, "密码");
-		login.errorTipLabel = Child<UILabel>(login.formObj, "ErrorTip");
-		login.sidLabel = Child<UILabel>(login.registerBackObj, "Sid");
-		login.passwordLabel = Child<UILabel>(login.registerBackObj, "Password");
-		login.form = window.AddComponent<FormBase>();
-		login.form.inputs = new UIInput[] { login.sid, login.password };
-		login.form.errorTipLabel = login.errorTipLabel;
-		return login;
+		return Scene.LoginWindow(camera);
 	}
 
 	// Quick registration through the login window: the new account, logged in.
