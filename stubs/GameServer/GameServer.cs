@@ -151,7 +151,7 @@ public class GameServer : IDisposable
 	static object Fail(string msg) { return new Dictionary<string, object> { ["code"] = "0", ["message"] = msg, ["info"] = null }; }
 	static object PayFail(string msg) { return new Dictionary<string, object> { ["result"] = 0, ["orderInfo"] = msg }; }
 	string Digits(int n) { return string.Concat(Enumerable.Range(0, n).Select(_ => random.Next(10))); }
-	bool Used(string phone) { return accounts.Any(a => a.Sid == phone || a.Mobile == phone); }
+	bool Used(string phone, Account except = null) { return accounts.Any(a => a != except && (a.Sid == phone || a.Mobile == phone)); }
 	static Dictionary<string, string> Ver(string sid, string code, string phone) { return new Dictionary<string, string> { ["Sid"] = sid, ["Code"] = code, ["Phone"] = phone }; }
 	static Dictionary<string, string> Stu(Account a)
 	{
@@ -222,7 +222,7 @@ public class GameServer : IDisposable
 				return Ok("密码修改成功", Ver(a.Sid, a.Password, a.Mobile));
 			case "SavePhone":
 				if (!phoneOk || CodeFor(phone) != Get(f, "vercode")) return Fail("验证码错误");
-				if (accounts.Any(x => x != a && (x.Sid == phone || x.Mobile == phone))) return Fail("该手机号码已被使用");
+				if (Used(phone, a)) return Fail("该手机号码已被使用");
 				a.Mobile = phone;
 				return Ok("手机号码保存成功", Stu(a));
 			case "saveYHMCode":
