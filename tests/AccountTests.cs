@@ -95,14 +95,10 @@ public class AccountTests : GameTest
 		Assert.Equal("信息：网络异常，请稍后再试。", login.errorTipLabel.text);
 		GlobalStaticParameter.GLOBAL_LOGINSERVERIP = Server.Address;
 
-		// An expired service is no VIP; a VIP without a phone is asked to bind one.
+		// An expired service is no VIP.
 		Server.GiveVip(student.Sid, -1);
 		Login(student);
 		Assert.False(Info.IsVIP);
-		Server.GiveVip(student.Sid, 30);
-		Login(student);
-		Assert.True(Info.IsVIP);
-		Assert.Single(Object.FindObjectsOfType<SavePhoneFun>());
 	}
 
 	[Fact]
@@ -223,13 +219,28 @@ public class AccountTests : GameTest
 	[Fact]
 	public void BindAPhone()
 	{
+		// A VIP without a phone logs in; the window that the game opens binds one with its own views.
 		Student student = Register();
-		SavePhoneFun window = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Windows/SaveMobileWindow"))).GetComponent<SavePhoneFun>();
-		PhoneForm(window.gameObject, "VerButton");
+		Server.GiveVip(student.Sid, 30);
+		Login(student);
+		SavePhoneFun window = Assert.Single(Object.FindObjectsOfType<SavePhoneFun>());
+		phone = window.transform.Find("Phone").GetComponent<UIInput>();
+		ver = window.transform.Find("Ver").GetComponent<UIInput>();
+		verButton = window.transform.Find("VerButton").gameObject;
+		verCan = window.transform.Find("VerCanButton").gameObject;
+		tip = window.transform.Find("ErrorTip").GetComponent<UILabel>();
 		string number = NewPhone();
+		phone.value = number.Substring(1);
+		window.GetVerCodeSavePhone(phone, ver, verButton, verCan, tip);
+		Assert.Equal("提示:您输入的手机号码有误.", tip.text);
 		phone.value = number;
 		window.GetVerCodeSavePhone(phone, ver, verButton, verCan, tip);
+		Assert.False(verButton.activeSelf);
 		Run(() => !window.dataRequestAPIImp.isRequesting);
+		Assert.Equal("验证码已发送", tip.text);
+		EngineHost.RunFor(60f);
+		Assert.True(verButton.activeSelf);
+		Assert.False(verCan.activeSelf);
 		ver.value = Server.CodeFor(number) == "000000" ? "111111" : "000000";
 		window.SavePhone(phone, ver, verButton, verCan, tip);
 		Assert.Equal("提示:验证码有误,请重新输入.", tip.text);
