@@ -36,11 +36,11 @@ public class LoadSceneByESC : MonoBehaviour {
 				// The method name and param are read by ScenesManager after the load, so both must
 				// be set before loadSceneAsync starts.
 				manager.executeMethodAfterLoad = "ShowDayContent";
-				manager.param = content.DayId;
+				manager.param = content;
 			}else if(manager.nowScenesName == GlobalStaticParameter.SCENE_READ){
 				//退回阅读场景
 				string readId = GlobalParameterDict.getValue(GlobalStaticParameter.GLOBAL_NOWREADID) as string;
-				manager.executeMethodAfterLoad = "ShowReadAfterRead";
+				manager.executeMethodAfterLoad = "ShowReadList";
 				manager.param = readId;
 			}else if(manager.nowScenesName == GlobalStaticParameter.SCENE_PINYIN_STUDY){
 				//退回拼音场景

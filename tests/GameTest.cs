@@ -10,7 +10,6 @@ public class Receiver : MonoBehaviour
 	public int calls;
 	public object last;
 	void Done(object value) { calls++; last = value; }
-	void ShowReadAfterRead(string readId) { Done(readId); }
 }
 
 public abstract class GameTest

@@ -59,18 +59,29 @@ public class ScreenTests : GameTest
 		Assert.True(go == null);
 		EngineHost.Frame();
 
-		// Escape in the read scene: back to the main scene, which reopens the book.
+		// Escape in the read scene: back to the main scene, which reopens the read list at the book.
 		GlobalParameterDict.setValue(GlobalStaticParameter.GLOBAL_NOWREADID, "7");
 		LoadSceneByESC esc = new GameObject("Esc").AddComponent<LoadSceneByESC>();
 		esc.loadScene = GlobalStaticParameter.SCENE_MAIN;
 		EngineHost.PressKey(KeyCode.Escape);
-		EngineHost.Frame();
-		Assert.Equal("ShowReadAfterRead", manager.executeMethodAfterLoad);
-		Assert.Equal("7", manager.param);
-		Run(() => Application.loadedLevelName == GlobalStaticParameter.SCENE_MAIN);
-		Receiver mainScene = new GameObject("MainScene").AddComponent<Receiver>();
+		Run(() => esc == null);
+		MainScene();
 		Run(() => manager.nowScenesName == GlobalStaticParameter.SCENE_MAIN && manager.executeMethodAfterLoad == null);
-		Assert.Equal("7", mainScene.last);
+		Assert.Equal("7", One<ReadListWindowContral>().readId);
+
+		// Escape in a card scene: the day list at the current day, its content window under it.
+		manager.nowScenesName = GlobalStaticParameter.SCENE_STUDY_CARD;
+		GlobalParameterDict.setValue(GlobalStaticParameter.GLOBAL_PARAMER_NOWDAY, new DayContent { DayId = "3" });
+		esc = new GameObject("Esc").AddComponent<LoadSceneByESC>();
+		esc.loadScene = GlobalStaticParameter.SCENE_MAIN;
+		esc.ReturnToMain();
+		Run(() => esc == null);
+		MainScene();
+		Run(() => manager.executeMethodAfterLoad == null);
+		DayListWindowContral list = One<DayListWindowContral>();
+		Assert.Equal("3", list.dayId);
+		Assert.Equal("3", One<DayContentWindowContral>().DayContent.DayId);
+		Assert.Same(list.transform, One<DayContentWindowContral>().transform.parent);
 
 		// From another scene the level is loaded once, directly.
 		manager.nowScenesName = GlobalStaticParameter.SCENE_GAME + "Other";
@@ -83,15 +94,23 @@ public class ScreenTests : GameTest
 		Assert.True(newSceneObject != null);
 	}
 
-	[Fact]
-	public void MainScreenOpensDayContentUnderTheDayList()
+	// The main scene's MainShow with its ShowObjects, as the scene holds it (after a level load, with its camera and GlobalInit).
+	static MainShow MainScene(bool open = true)
 	{
+		if (open) Scene.Open();
 		MainShow main = new GameObject("MainShow").AddComponent<MainShow>();
 		main.dayListShow = Shows("DayListWindow");
 		main.dayContentShow = Shows("DayContentWindow");
 		main.miniGameDayListShow = Shows("MiniGameListWindow");
 		main.readListShow = Shows("ReadListWindow");
 		main.juniorDayListShow = Shows("DayListWindow");
+		return main;
+	}
+
+	[Fact]
+	public void MainScreenOpensDayContentUnderTheDayList()
+	{
+		MainShow main = MainScene(false);
 		main.ShowDayContent(new DayContent { DayId = "3" });
 		DayListWindowContral list = One<DayListWindowContral>();
 		Assert.Equal("3", list.dayId);
