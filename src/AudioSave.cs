@@ -21,7 +21,7 @@ public static class AudioSave {
 			writer.Write("data".ToCharArray());
 			writer.Write(samples.Length * 2);
 			foreach(float sample in samples){
-				writer.Write((short)(System.Math.Clamp(sample, -1f, 1f) * 32767));
+				writer.Write((short)(Mathf.Clamp(sample, -1f, 1f) * 32767));
 			}
 		}
 	}

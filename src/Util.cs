@@ -51,8 +51,8 @@ public static class Util {
 	//DES加密（CBC，PKCS7），Base64输出
 	public static string encryptDES(string key, string iv, string text){
 		using(DES des = DES.Create()){
-			des.Key = Encoding.UTF8.GetBytes(key)[..8];
-			des.IV = Encoding.UTF8.GetBytes(iv)[..8];
+			des.Key = Encoding.UTF8.GetBytes(key.Substring(0, 8));
+			des.IV = Encoding.UTF8.GetBytes(iv.Substring(0, 8));
 			byte[] data = Encoding.UTF8.GetBytes(text);
 			return System.Convert.ToBase64String(des.CreateEncryptor().TransformFinalBlock(data, 0, data.Length));
 		}

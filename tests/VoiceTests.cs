@@ -56,6 +56,14 @@ public class VoiceTests : GameTest
 		mic.StopRecord();
 		EngineHost.Frame();
 		Assert.False(mic.isRecording);
+		// Stopped after one frame: what is saved and uploaded is silent after the stop.
+		mic.SaveClip("poem3");
+		Run(() => Server.Recordings.ContainsKey(student.Sid + "/poem3"));
+		byte[] wav = Server.Recordings[student.Sid + "/poem3"];
+		int last = 0;
+		for (int i = 44; i < wav.Length; i += 2)
+			if (System.BitConverter.ToInt16(wav, i) != 0) last = (i - 44) / 2;
+		Assert.InRange(last, 1, 0.05 * 11025);
 	}
 
 	[Fact]

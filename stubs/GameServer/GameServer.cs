@@ -88,10 +88,10 @@ public class GameServer : IDisposable
 		Dictionary<string, string> f = new Dictionary<string, string>();
 		Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 		ParseForm(c.Request.ContentType, body.ToArray(), f, files);
-		string pay = path.StartsWith("/approot/pay/") ? path.Substring(13) : null, app = path.StartsWith("/approot/apps/") ? WebUtility.UrlDecode(path.Substring(14)) : "";
-		string m = path == "/approot/ShiziV4Index.php" ? c.Request.QueryString["a"] ?? "" : pay ?? path;
-		Console.WriteLine("[GameServer] " + c.Request.HttpMethod + " " + m);
-		object reply = path == "/approot/ShiziV4Index.php" ? App(m, f, files) : pay != null ? Pay(pay, f) : null;
+		// The game's app requests carry the method in the query's a; the page's name is not checked.
+		string a = c.Request.QueryString["a"], pay = path.StartsWith("/approot/pay/") ? path.Substring(13) : null, app = path.StartsWith("/approot/apps/") ? WebUtility.UrlDecode(path.Substring(14)) : "";
+		Console.WriteLine("[GameServer] " + c.Request.HttpMethod + " " + (a ?? pay ?? path));
+		object reply = a != null ? App(a, f, files) : pay != null ? Pay(pay, f) : null;
 		if (reply != null) Reply(c, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes(reply, Json));
 		else if (pay == "web" || pay == "webYHM")
 			Reply(c, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><body><h1>" + (pay == "web" ? "网页支付" : "优惠码网页支付")

@@ -11,7 +11,7 @@ public class AudioSource : Behaviour {
 }
 
 public class AudioClip : Object {
-	float[] data;
+	internal float[] data;
 	public int samples { get; private set; }
 	public int channels { get; private set; }
 	public int frequency { get; private set; }
@@ -26,6 +26,8 @@ public class AudioClip : Object {
 
 public static class Microphone {
 	internal static double until = -1;
+	static double from;
+	static AudioClip recording;
 	static string Wav => Environment.GetEnvironmentVariable("MICROPHONE_WAV");
 	public static string[] devices => File.Exists(Wav) ? new[] { "Microphone stand-in" } : new string[0];
 
@@ -43,10 +45,18 @@ public static class Microphone {
 		int n = lengthSec * frequency, have = len / (2 * ch);
 		var d = new float[n];
 		for (int i = 0; i < n && i < have; i++) d[i] = BitConverter.ToInt16(b, off + i * ch * 2) / 32768f;
-		until = EngineHost.t + lengthSec;
-		return new AudioClip(d, frequency) { name = "Microphone" };
+		from = EngineHost.t;
+		until = from + lengthSec;
+		return recording = new AudioClip(d, frequency) { name = "Microphone" };
 	}
-	public static void End(string deviceName) => until = -1;
+	// A device leaves silent what it never recorded: the samples past the stop.
+	public static void End(string deviceName) {
+		if (IsRecording(deviceName)) {
+			int n = (int)((EngineHost.t - from) * recording.frequency);
+			Array.Clear(recording.data, n, recording.data.Length - n);
+		}
+		until = -1;
+	}
 	public static bool IsRecording(string deviceName) => EngineHost.t < until;
 }
 }

@@ -12,6 +12,7 @@ public struct Vector3 {
 public static class Mathf {
 	public static float Abs(float f) => Math.Abs(f);
 	public static int FloorToInt(float f) => (int)Math.Floor(f);
+	public static float Clamp(float f, float min, float max) => Math.Clamp(f, min, max);
 	public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
 }
 
