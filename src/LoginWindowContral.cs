@@ -183,7 +183,7 @@ public class LoginWindowContral : WindowBase
             errorTipLabel.text = "提示:您输入的手机号码有误.";
             return;
         }
-        else if (!this.phone.Equals(phoneString))
+        else if (!phoneString.Equals(this.phone))
         {
             errorTipLabel.text = "提示:手机号码与之前的不一致,请重新输入.";
             return;
@@ -198,12 +198,8 @@ public class LoginWindowContral : WindowBase
             errorTipLabel.text = "提示:验证码输入有误.";
             return;
         }
-        else if (!vercode.Equals(verString))
-        {
-            errorTipLabel.text = "提示:验证码不正确,请重新输入.";
-            return;
-        }
         
+        vercode = verString;
         forgetPWFisrtObj.SetActive(false);
         forgetPWSecondObj.SetActive(true);
         sidLable.text = phonesid;
@@ -241,6 +237,7 @@ public class LoginWindowContral : WindowBase
         p.Add("callBack", "ForgetPWTwoSaveCallBack");
         p.Add("sid", phonesid);
         p.Add("password", passwordString);
+        p.Add("vercode", vercode);
 
         dataRequestAPIImp.PostToServer<Vercode>(gameObject, p, DataRequestBase.ServerType.Login, true);
     }
@@ -354,7 +351,6 @@ public class LoginWindowContral : WindowBase
             print(ret["info"].ToString());
             Vercode vercode = ret["info"] as  Vercode;
 			phonesid = vercode.Sid;
-            this.vercode = vercode.Code;
             this.phone = vercode.Phone;
         }
         else
@@ -380,7 +376,7 @@ public class LoginWindowContral : WindowBase
             errorTipLabel.text = "提示:您输入的手机号码有误.";
             return;
         }
-        else if (!phonesid.Equals(phoneString))
+        else if (!phoneString.Equals(phonesid))
         {
             errorTipLabel.text = "提示:手机号码与之前的不一致,请重新输入.";
             return;
@@ -393,11 +389,6 @@ public class LoginWindowContral : WindowBase
         else if (verString.Length != 6)
         {
             errorTipLabel.text = "提示:您输入的验证码有误.";
-            return;
-        }
-        else if (!vercode.Equals(verString))
-        {
-            errorTipLabel.text = "提示:验证码与之前的不一致,请重新输入.";
             return;
         }
         else if (passwordString == null || passwordString.Equals(string.Empty))
@@ -462,7 +453,7 @@ public class LoginWindowContral : WindowBase
             errorTipLabel.text = "提示:您输入的手机号码有误.";
             return;
         }
-        else if (!phonesid.Equals(phoneString))
+        else if (!phoneString.Equals(phonesid))
         {
             errorTipLabel.text = "提示:手机号码与之前的不一致,请重新输入.";
             return;
@@ -475,11 +466,6 @@ public class LoginWindowContral : WindowBase
         else if (verString.Length != 6)
         {
             errorTipLabel.text = "提示:您输入的验证码有误.";
-            return;
-        }
-        else if (!vercode.Equals(verString))
-        {
-            errorTipLabel.text = "提示:验证码与之前的不一致,请重新输入.";
             return;
         }
 
@@ -551,7 +537,6 @@ public class LoginWindowContral : WindowBase
             print(ret["info"].ToString());
             Vercode vercode = ret["info"] as Vercode;
             phonesid = vercode.Sid;
-            this.vercode = vercode.Code;
         }
         else
         {

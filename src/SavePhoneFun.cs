@@ -11,7 +11,6 @@ public class SavePhoneFun : WindowBase
     UILabel errorVerTipLabel;
     string phonesid;
     //这四个值在注册、修改密码、保存手机时时使用
-    string vercode;
 
     void Start()
     {
@@ -37,7 +36,7 @@ public class SavePhoneFun : WindowBase
             errorTipLabel.text = "提示:您输入的手机号码有误.";
             return;
         }
-        else if (!phonesid.Equals(phoneString))
+        else if (!phoneString.Equals(phonesid))
         {
             errorTipLabel.text = "提示:手机号码与之前的不一致,请重新输入.";
             return;
@@ -50,11 +49,6 @@ public class SavePhoneFun : WindowBase
         else if (verString.Length != 6)
         {
             errorTipLabel.text = "提示:您输入的验证码有误.";
-            return;
-        }
-        else if (!vercode.Equals(verString))
-        {
-            errorTipLabel.text = "提示:验证码有误,请重新输入.";
             return;
         }
 
@@ -122,7 +116,6 @@ public class SavePhoneFun : WindowBase
         {
             Vercode vercode = ret["info"] as Vercode;
             phonesid = vercode.Sid;
-            this.vercode = vercode.Code;
             errorVerTipLabel.text = message.Message;
         }
         else

@@ -72,6 +72,7 @@ public class ShowObject : GlobalBase
 		}
 
 		string systemtype = Util.getSystemType ();
+		DestoryObject ();
 		instantiateObject = (GameObject)Instantiate (Resources.Load ("Prefabs/Windows/SetCXK"));
 
 		if (parentObj == null) {

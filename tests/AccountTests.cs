@@ -158,6 +158,10 @@ public class AccountTests : GameTest
 		Assert.True(verButton.activeSelf);
 
 		string number = NewPhone();
+		phone.value = number;
+		ver.value = "123456";
+		LoginWindow().RegisterByVercode(phone, ver, pw, verButton, verCan, tip);
+		Assert.Equal("提示:手机号码与之前的不一致,请重新输入.", tip.text);
 		login = AskCode(number, "NewVerButton");
 		string code = Server.CodeFor(number);
 		phone.value = "";
@@ -171,8 +175,10 @@ public class AccountTests : GameTest
 		Assert.Equal("提示:手机号码与之前的不一致,请重新输入.", tip.text);
 		phone.value = number;
 		ver.value = code == "000000" ? "111111" : "000000";
+		pw.value = "secret";
 		login.RegisterByVercode(phone, ver, pw, verButton, verCan, tip);
-		Assert.Equal("提示:验证码与之前的不一致,请重新输入.", tip.text);
+		Run(() => !login.dataRequestAPIImp.isRequesting);
+		Assert.Equal("验证码错误", login.errorTipLabel.text);
 		ver.value = code;
 		pw.value = "1234567890123";
 		login.RegisterSave(phone, ver, pw, tip);
@@ -193,17 +199,21 @@ public class AccountTests : GameTest
 		Assert.False(login.formObj.activeSelf);
 		PhoneForm(first, "VerButton");
 		phone.value = number;
+		ver.value = "123456";
+		login.ForgetPWTwo(phone, ver, tip, first, second, sidLabel);
+		Assert.Equal("提示:手机号码与之前的不一致,请重新输入.", tip.text);
 		login.GetVerCode(phone, ver, verButton, verCan, tip);
 		Run(() => !login.dataRequestAPIImp.isRequesting);
 		ver.value = Server.CodeFor(number) == "000000" ? "111111" : "000000";
 		login.ForgetPWTwo(phone, ver, tip, first, second, sidLabel);
-		Assert.Equal("提示:验证码不正确,请重新输入.", tip.text);
+		pw.value = "newpw1";
+		login.ForgetPWTwoSave(phone, pw, tip);
+		Run(() => !login.dataRequestAPIImp.isRequesting);
+		Assert.Equal("验证码错误", login.errorTipLabel.text);
 		ver.value = Server.CodeFor(number);
 		login.ForgetPWTwo(phone, ver, tip, first, second, sidLabel);
 		Assert.True(second.activeSelf);
 		Assert.Equal(number, sidLabel.text);
-
-		pw.value = "newpw1";
 		login.ForgetPWTwoSave(phone, pw, tip);
 		Run(() => login.sid.value == number);
 		Assert.Equal("newpw1", login.password.value);
@@ -230,6 +240,10 @@ public class AccountTests : GameTest
 		verCan = window.transform.Find("VerCanButton").gameObject;
 		tip = window.transform.Find("ErrorTip").GetComponent<UILabel>();
 		string number = NewPhone();
+		phone.value = number;
+		ver.value = "123456";
+		window.SavePhone(phone, ver, verButton, verCan, tip);
+		Assert.Equal("提示:手机号码与之前的不一致,请重新输入.", tip.text);
 		phone.value = number.Substring(1);
 		window.GetVerCodeSavePhone(phone, ver, verButton, verCan, tip);
 		Assert.Equal("提示:您输入的手机号码有误.", tip.text);
@@ -241,9 +255,6 @@ public class AccountTests : GameTest
 		EngineHost.RunFor(60f);
 		Assert.True(verButton.activeSelf);
 		Assert.False(verCan.activeSelf);
-		ver.value = Server.CodeFor(number) == "000000" ? "111111" : "000000";
-		window.SavePhone(phone, ver, verButton, verCan, tip);
-		Assert.Equal("提示:验证码有误,请重新输入.", tip.text);
 		ver.value = Server.CodeFor(number);
 		window.SavePhone(phone, ver, verButton, verCan, tip);
 		Run(() => window == null);
@@ -262,6 +273,10 @@ public class AccountTests : GameTest
 		phone.value = other;
 		login.GetVerCodeSavePhone(phone, ver, verButton, verCan, tip);
 		Run(() => !login.dataRequestAPIImp.isRequesting);
+		ver.value = Server.CodeFor(other) == "000000" ? "111111" : "000000";
+		login.SavePhone(phone, ver, verButton, verCan, tip);
+		Run(() => !login.dataRequestAPIImp.isRequesting);
+		Assert.Equal("验证码错误", login.errorTipLabel.text);
 		ver.value = Server.CodeFor(other);
 		login.SavePhone(phone, ver, verButton, verCan, tip);
 		Run(() => !login.dataRequestAPIImp.isRequesting);

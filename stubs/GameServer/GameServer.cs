@@ -165,12 +165,12 @@ public class GameServer : IDisposable
 		return a;
 	}
 
-	// An SMS code: kept as the last one sent to the phone, and printed as the phone would show it.
-	string Send(string phone)
+	// An SMS code: kept as the last one sent to the phone and printed as the phone would show it; the reply holds no code.
+	object Send(string sid, string phone)
 	{
 		codes[phone] = Digits(6);
 		Console.WriteLine("[GameServer] SMS to " + phone + ": " + codes[phone]);
-		return codes[phone];
+		return Ok("验证码已发送", Ver(sid, null, phone));
 	}
 
 	object App(string m, Dictionary<string, string> f, Dictionary<string, byte[]> files)
@@ -201,12 +201,12 @@ public class GameServer : IDisposable
 				if (Get(f, "type") == "F")
 				{
 					Account o = accounts.Find(x => x.Mobile == phone);
-					return o == null ? Fail("该手机号码未注册") : Ok("验证码已发送", Ver(o.Sid, Send(phone), phone));
+					return o == null ? Fail("该手机号码未注册") : Send(o.Sid, phone);
 				}
-				return Used(phone) ? Fail("该手机号码已注册") : Ok("验证码已发送", Ver(phone, Send(phone), phone));
+				return Used(phone) ? Fail("该手机号码已注册") : Send(phone, phone);
 			case "getVerCodeForSavePhone":
 				if (!phoneOk) return Fail("手机号码有误");
-				return Used(phone) ? Fail("该手机号码已被使用") : Ok("验证码已发送", Ver(phone, Send(phone), phone));
+				return Used(phone) ? Fail("该手机号码已被使用") : Send(phone, phone);
 			case "RegisterSave":
 				if (CodeFor(sid) != Get(f, "vercode")) return Fail("验证码错误");
 				if (Used(sid)) return Fail("该手机号码已注册");
@@ -217,6 +217,7 @@ public class GameServer : IDisposable
 		switch (m)
 		{
 			case "ForgetPWSaveFor41":
+				if (a.Mobile == null || CodeFor(a.Mobile) != Get(f, "vercode")) return Fail("验证码错误");
 				if (password == "") return Fail("密码不能为空");
 				a.Password = password;
 				return Ok("密码修改成功", Ver(a.Sid, a.Password, a.Mobile));
