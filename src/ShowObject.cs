@@ -57,7 +57,7 @@ public class ShowObject : GlobalBase
 		if (targetObject != null) {
 			// DontRequireReceiver means a target without a handler named by method is ignored, not
 			// an error.
-			targetObject.SendMessage (method, (object)obj, SendMessageOptions.DontRequireReceiver);
+			targetObject.SendMessage (method, obj, SendMessageOptions.DontRequireReceiver);
 		}
 
 	}
