@@ -323,7 +323,7 @@ public class LoginWindowContral : WindowBase
             return;
         }
         ver.value = string.Empty;
-        VerCanTime.i = 120F;
+        VerCanTime.remainTime = 120F;
         this.VerButton = VerButton;
         this.VerCanButton = VerCanButton;
         this.errorVerTipLabel = errorTipLabel;
@@ -510,7 +510,7 @@ public class LoginWindowContral : WindowBase
             return;
         }
         ver.value = string.Empty;
-        VerCanTime.i = 120F;
+        VerCanTime.remainTime = 120F;
         this.VerButton = VerButton;
         this.VerCanButton = VerCanButton;
         this.errorVerTipLabel = errorTipLabel;

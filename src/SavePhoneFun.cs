@@ -95,7 +95,7 @@ public class SavePhoneFun : WindowBase
             return;
         }
         ver.value = string.Empty;
-        VerCanTime.i = 60F;
+        VerCanTime.remainTime = 60F;
         this.VerButton = VerButton;
         this.VerCanButton = VerCanButton;
         this.errorVerTipLabel = errorTipLabel;

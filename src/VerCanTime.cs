@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class VerCanTime : MonoBehaviour {
-	public static float i = 30F;
+	public static float remainTime = 30F;
     public GameObject VerButton;
     public UILabel label;
 	// Use this for initialization
@@ -11,9 +11,9 @@ public class VerCanTime : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        i -= Time.deltaTime;
-        int time = (int)i;
-        if (i < 1F)
+        remainTime -= Time.deltaTime;
+        int time = (int)remainTime;
+        if (remainTime < 1F)
         {
             VerButton.SetActive(true);
             gameObject.SetActive(false);

@@ -333,7 +333,7 @@ public class AccountTests : GameTest
 		VerCanTime countdown = new GameObject("VerCanButton").AddComponent<VerCanTime>();
 		countdown.VerButton = button;
 		countdown.label = Child<UILabel>(countdown.gameObject, "Label");
-		VerCanTime.i = 3f;
+		VerCanTime.remainTime = 3f;
 		EngineHost.Frame();
 		Assert.Equal("如未收到验证码\n2秒后重试", countdown.label.text);
 		EngineHost.RunFor(3f);
