@@ -6,7 +6,7 @@ using UnityEngine;
 public class InitGlobalGameObject : MonoBehaviour {
 
     private void Awake() {
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         GameObject go = GameObject.FindGameObjectWithTag(GlobalStaticParameter.GLOBAL_TAG_GLOBALINIT);//用于判断是否初始化
         if (go != null && go != gameObject) {
@@ -28,8 +28,8 @@ public class InitGlobalGameObject : MonoBehaviour {
         }
         //后台无声音频播放对象（初化设置音频播放，创建播放对象，防止播放音频与设置播放冲突）
         if (GlobalParameterDict.getGameObjectValueNoCheck(GlobalStaticParameter.GLOBAL_GAMEOBJECT_AUDIOSOURCE) == null) {
-            GameObject audioMMM = (GameObject)Instantiate(Resources.Load("Prefabs/GlobalPrefabs/MuteAudioSourceManager"));
-            GlobalParameterDict.setGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_AUDIOSOURCE, audioMMM);
+            GameObject muteAudioSourceManager = (GameObject)Instantiate(Resources.Load("Prefabs/GlobalPrefabs/MuteAudioSourceManager"));
+            GlobalParameterDict.setGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_AUDIOSOURCE, muteAudioSourceManager);
         }
         //场景管理器
         if (GlobalParameterDict.getGameObjectValueNoCheck(GlobalStaticParameter.GLOBAL_GAMEOBJECT_SCENES) == null) {
@@ -106,9 +106,9 @@ public class InitGlobalGameObject : MonoBehaviour {
             }
         } else if (key == GlobalStaticParameter.GLOBAL_GAMEOBJECT_AUDIOSOURCE) {
             if (GlobalParameterDict.getGameObjectValueNoCheck(GlobalStaticParameter.GLOBAL_GAMEOBJECT_AUDIOSOURCE) == null) {
-                GameObject audioMMM = (GameObject)Instantiate(Resources.Load("Prefabs/GlobalPrefabs/MuteAudioSourceManager"));
-                GlobalParameterDict.setGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_AUDIOSOURCE, audioMMM);
-                return audioMMM;
+                GameObject muteAudioSourceManager = (GameObject)Instantiate(Resources.Load("Prefabs/GlobalPrefabs/MuteAudioSourceManager"));
+                GlobalParameterDict.setGameObjectValue(GlobalStaticParameter.GLOBAL_GAMEOBJECT_AUDIOSOURCE, muteAudioSourceManager);
+                return muteAudioSourceManager;
             }
         } else if (key == GlobalStaticParameter.GLOBAL_GAMEOBJECT_SCENES) {
             if (GlobalParameterDict.getGameObjectValueNoCheck(GlobalStaticParameter.GLOBAL_GAMEOBJECT_SCENES) == null) {
